@@ -209,7 +209,7 @@ namespace SOLNOTEC.Support
                     eeeTimer = new Timer(timeout) { AutoReset = true };
                     eeeTimer.Elapsed += delegate
                     {
-                        eeeRamp(raise, sequence, increment);
+                        eeeRamp(raise, sequence, increment, target);
                     };
                     eeeTimer.Start();
                 }
