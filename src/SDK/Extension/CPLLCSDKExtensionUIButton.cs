@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Security;
 using SOLNOTEC.SDK.Host;
 using Crestron.DeviceDrivers.EntityModel.Data;
 
@@ -77,7 +76,7 @@ namespace SOLNOTEC.SDK.Extension
 
         public string createUI(int indent)
         {
-            return new string(' ', indent) + String.Format(RES.UIXBTN, SecurityElement.Escape(eeId + RES.UIXCMD), eeId + RES.UIXTXT, eeId + RES.UIXUIT, eeId + RES.UIXVIS, eeId + RES.UIXENA);
+            return new string(' ', indent) + String.Format(RES.UIXBTN, eeId + RES.UIXCMD, eeId + RES.UIXTXT, eeId + RES.UIXUIT, eeId + RES.UIXVIS, eeId + RES.UIXENA);
         }
     }
 }
