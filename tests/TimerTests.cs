@@ -25,7 +25,12 @@ public class TimerTests
 
     private ConfigurationItemErrors Configure(params (string id, object value)[] values)
     {
-        return driver.Configuration.ApplyConfigurationItems("Settings", values.ToDictionary(v => v.id, v => (DriverEntityValue?)new DriverEntityValue(v.value)));
+        return Configure("Settings", values);
+    }
+
+    private ConfigurationItemErrors Configure(string stepId, params (string id, object value)[] values)
+    {
+        return driver.Configuration.ApplyConfigurationItems(stepId, values.ToDictionary(v => v.id, v => (DriverEntityValue?)new DriverEntityValue(v.value)));
     }
 
     private string Last(string id)
@@ -54,7 +59,7 @@ public class TimerTests
         Assert.Equal("Must be a whole number", Configure(("Duration", "ten"))["Duration"]);
         Assert.Empty(seen);
         Assert.False(driver.Entity.ExecuteCommand("RunFor", null));
-        Assert.Null(Configure(("Summary", 0L)));
+        Assert.Null(Configure("Summary", ("Duration", 0L)));
     }
 
     [Fact]
