@@ -421,7 +421,16 @@ namespace SOLNOTEC.SDK.Timer
             //
             lock (eeLock)
             {
-                eeStopTimer();
+                // Restart reloads a running timer with the duration it runs with; stop, or a
+                // reload while stopped, only stops it.
+                if (strEvent == RES.EXTSTAREL && eeRun)
+                {
+                    eeStartTimer(eeTimeout);
+                }
+                else
+                {
+                    eeStopTimer();
+                }
             }
             //
             eeEvent(strEvent);
