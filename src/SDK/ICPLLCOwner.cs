@@ -12,7 +12,7 @@ namespace SOLNOTEC.SDK
     public interface ICPLLCOwner
     {
         CPLLCSDKDeviceSettings Settings { get; }
-        CPLLCSDKAttributes nd { get; }
+        CPLLCSDKAttributes Attributes { get; }
         Dictionary<string, SOLNOTECEvent> Events { get; }
         void setProperty(string id, object value);
         void raiseEvent(string id);

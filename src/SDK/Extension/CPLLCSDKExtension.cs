@@ -76,7 +76,7 @@ namespace SOLNOTEC.SDK.Extension
         protected bool isEnabled;
         protected bool isInitialized;
         protected bool _hasError;
-        protected readonly Dictionary<string, string> eDict = new Dictionary<string, string>();
+        protected readonly Dictionary<string, string> configurationErrors = new Dictionary<string, string>();
 
         protected CPLLCSDKExtension(DriverControllerCreationArgs args, DriverImplementationResources resources, SOLNOTECBaseDevice device, CPLLCSDKDeviceSettings settings, string id)
         {
@@ -86,7 +86,7 @@ namespace SOLNOTEC.SDK.Extension
 
         public SOLNOTECBaseDevice Device { get; }
         public CPLLCSDKDeviceSettings Settings { get; }
-        public CPLLCSDKAttributes nd { get; } = new CPLLCSDKAttributes();
+        public CPLLCSDKAttributes Attributes { get; } = new CPLLCSDKAttributes();
         public Dictionary<string, SOLNOTECProperty> Properties { get; } = new Dictionary<string, SOLNOTECProperty>();
         public Dictionary<string, SOLNOTECEvent> Events { get; } = new Dictionary<string, SOLNOTECEvent>();
         public DataDrivenConfigurationController ConfigurationController { get; private set; }
@@ -140,13 +140,13 @@ namespace SOLNOTEC.SDK.Extension
 
         protected virtual ConfigurationItemErrors ApplyConfigurationItems(DataDrivenConfigurationController.ApplyConfigurationAction action, string stepId, IDictionary<string, DriverEntityValue?> values)
         {
-            eDict.Clear();
+            configurationErrors.Clear();
             foreach (KeyValuePair<string, DriverEntityValue?> pair in values)
             {
-                string error = nd.set(pair.Key, pair.Value?.Value);
+                string error = Attributes.set(pair.Key, pair.Value?.Value);
                 if (error != null)
                 {
-                    eDict[pair.Key] = error;
+                    configurationErrors[pair.Key] = error;
                 }
             }
             return handleApplyConfigurationItemsReturn();
@@ -154,7 +154,7 @@ namespace SOLNOTEC.SDK.Extension
 
         protected ConfigurationItemErrors handleApplyConfigurationItemsReturn()
         {
-            return eDict.Count == 0 ? null : new ConfigurationItemErrors(eDict);
+            return configurationErrors.Count == 0 ? null : new ConfigurationItemErrors(configurationErrors);
         }
 
         //

@@ -41,7 +41,7 @@ namespace SOLNOTEC.SDK.Extension
         {
             if (prompt)
             {
-                owner.nd.addBoolean(id, display, display, value, false, false);
+                owner.Attributes.addBoolean(id, display, display, value, false, false);
             }
         }
 
@@ -50,7 +50,7 @@ namespace SOLNOTEC.SDK.Extension
         /// </summary>
         protected bool eeGet(bool prompt, string id, bool value)
         {
-            return prompt ? owner.nd.getBool(id) : value;
+            return prompt ? owner.Attributes.getBool(id) : value;
         }
 
         public virtual void Dispose()

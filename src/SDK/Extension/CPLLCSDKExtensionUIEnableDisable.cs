@@ -22,7 +22,7 @@ namespace SOLNOTEC.SDK.Extension
 
         public void establishAttributes()
         {
-            owner.nd.addBoolean(eeId, eeId, RES.ATTENBDSC, true, false, false);
+            owner.Attributes.addBoolean(eeId, eeId, RES.ATTENBDSC, true, false, false);
         }
 
         public void establishProperties()
@@ -49,7 +49,7 @@ namespace SOLNOTEC.SDK.Extension
 
         public void retrieveAttributes()
         {
-            eeSet(owner.nd.getBool(eeId));
+            eeSet(owner.Attributes.getBool(eeId));
         }
 
         private void eeSet(bool state)

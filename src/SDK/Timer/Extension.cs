@@ -181,8 +181,8 @@ namespace SOLNOTEC.SDK.Timer
             eeuiScreen.establishAttributes();
             eeuiPrompts.establishAttributes();
             //
-            nd.addNumber(RES.ATTDUR, RES.ATTDURDSP, RES.ATTDURDSC, 10, 1, 86400, true, false);
-            nd.addBoolean(RES.ATTENARUN, RES.ATTENARUNDSP, RES.ATTENARUNDSC, false, false, false);
+            Attributes.addNumber(RES.ATTDUR, RES.ATTDURDSP, RES.ATTDURDSC, 10, 1, 86400, true, false);
+            Attributes.addBoolean(RES.ATTENARUN, RES.ATTENARUNDSP, RES.ATTENARUNDSC, false, false, false);
             //
             eeuiEnable.establishAttributes();
             //
@@ -525,14 +525,14 @@ namespace SOLNOTEC.SDK.Timer
                 //
                 base.ApplyConfigurationItems(action, stepId, values);
                 //
-                if (eDict.Count == 0)
+                if (configurationErrors.Count == 0)
                 {
                     eeuiScreen.retrieveAttributes();
                     eeuiPrompts.retrieveAttributes();
                     eeuiEnable.retrieveAttributes();
                     //
-                    eeDuration = Math.Max(1, Math.Min(86400, nd.getLong(RES.ATTDUR)));
-                    eeToggle = nd.getBool(RES.ATTENARUN);
+                    eeDuration = Math.Max(1, Math.Min(86400, Attributes.getLong(RES.ATTDUR)));
+                    eeToggle = Attributes.getBool(RES.ATTENARUN);
                     onConsole?.Invoke(String.Format(RES.ATTDURSET, RES.IDEDVC, eeDuration, eeToggle));
                     //
                     eeSetActions();
