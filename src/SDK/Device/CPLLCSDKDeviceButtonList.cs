@@ -24,20 +24,20 @@ namespace SOLNOTEC.SDK.Device
 
         protected virtual CPLLCSDKExtensionUIButtonList newList(string item, int number)
         {
-            return new CPLLCSDKExtensionUIButtonList(cod(), coe().coverType, 100, item, number);
+            return new CPLLCSDKExtensionUIButtonList(getOwner(), getSettings().coverType, 100, item, number);
         }
 
-        protected SOLNOTECListButtonsDevice akf()
+        protected SOLNOTECListButtonsDevice getDevice()
         {
             return eeDevice;
         }
 
-        protected ICPLLCOwner cod()
+        protected ICPLLCOwner getOwner()
         {
             return eeOwner;
         }
 
-        protected CPLLCSDKDeviceSettings coe()
+        protected CPLLCSDKDeviceSettings getSettings()
         {
             return eeOwner.Settings;
         }

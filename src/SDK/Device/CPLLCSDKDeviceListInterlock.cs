@@ -15,8 +15,8 @@ namespace SOLNOTEC.SDK.Device
         /// </summary>
         protected override Extension.CPLLCSDKExtensionUIButtonList newList(string item, int number)
         {
-            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock.newList({akf().Name},{item},{number})");
-            return new Extension.CPLLCSDKExtensionUIListInterlock(cod(), coe().coverType, 100, item, number);
+            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock.newList({getDevice().Name},{item},{number})");
+            return new Extension.CPLLCSDKExtensionUIListInterlock(getOwner(), getSettings().coverType, 100, item, number);
         }
 
         /// <summary>
@@ -30,7 +30,7 @@ namespace SOLNOTEC.SDK.Device
         /// </summary>
         public void setMode(string mode)
         {
-            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock.setMode({akf().Name},{mode}");
+            onConsole?.Invoke($"CPLLCSDKDeviceListInterlock.setMode({getDevice().Name},{mode}");
             (_list as Extension.CPLLCSDKExtensionUIListInterlock)?.setMode(mode);
         }
 
