@@ -24,13 +24,13 @@ namespace SOLNOTEC.SDK.Timer
         private CPLLCSDKExtensionUIButton eeuiRestart;
         //
         private SOLNOTECTimer eeTimer;
-        private SOLNOTECTimer eeRunning;
+        private SOLNOTECTimer eeCountdown;
         private readonly object eeLock = new object();
         private long eeDuration = 10;
-        private bool eeToggle;
+        private bool eeRepeat;
         private bool eeRun;
         private long eeTimeout;
-        private DateTime eeUpdate;
+        private DateTime eeEndTime;
         private int eeSequence;
 
         //
@@ -112,7 +112,7 @@ namespace SOLNOTEC.SDK.Timer
             onConsole?.Invoke(RES.DSPCALDMS);
             //
             eeTimer?.Dispose();
-            eeRunning?.Dispose();
+            eeCountdown?.Dispose();
             eeuiScreen?.Dispose();
             eeuiPrompts?.Dispose();
             eeuiEnable?.Dispose();
@@ -201,8 +201,8 @@ namespace SOLNOTEC.SDK.Timer
             //
             eeuiEnable.establishProperties();
             //
-            CPLLCSDKExtensionUIButton[] exceptionUI = new[] { eeuiStart, eeuiStop, eeuiRestart };
-            foreach (CPLLCSDKExtensionUIButton eeuiObject in exceptionUI)
+            CPLLCSDKExtensionUIButton[] buttons = new[] { eeuiStart, eeuiStop, eeuiRestart };
+            foreach (CPLLCSDKExtensionUIButton eeuiObject in buttons)
             {
                 eeuiObject.establishProperties();
             }
@@ -222,8 +222,8 @@ namespace SOLNOTEC.SDK.Timer
             //
             eeuiEnable.establishActions();
             //
-            CPLLCSDKExtensionUIButton[] exceptionUI = new[] { eeuiStart, eeuiStop, eeuiRestart };
-            foreach (CPLLCSDKExtensionUIButton eeuiObject in exceptionUI)
+            CPLLCSDKExtensionUIButton[] buttons = new[] { eeuiStart, eeuiStop, eeuiRestart };
+            foreach (CPLLCSDKExtensionUIButton eeuiObject in buttons)
             {
                 eeuiObject.establishActions();
             }
@@ -233,7 +233,7 @@ namespace SOLNOTEC.SDK.Timer
             SOLNOTECAction.Remove(this, RES.EXTEXEDUR);
             SOLNOTECAction.Remove(this, RES.EXTEXESTP);
             SOLNOTECAction.Remove(this, RES.EXTEXEREL);
-            SOLNOTECAction.@get<long>(this, RES.EXTEXEDUR, RES.EXTEXEDURNA, RES.EXTEXEDURDS, RES.EXTEXEDURDS, RES.EXTEXERNG, null).onExecuted += eeRunTimer;
+            SOLNOTECAction.get<long>(this, RES.EXTEXEDUR, RES.EXTEXEDURNA, RES.EXTEXEDURDS, RES.EXTEXEDURDS, RES.EXTEXERNG, null).onExecuted += eeRunTimer;
             SOLNOTECAction.SQ(this, RES.EXTEXESTP, RES.EXTINISTP).onExecuted += eeStop;
             SOLNOTECAction.SQ(this, RES.EXTEXEREL, RES.EXTINIREL).onExecuted += eeReload;
         }
@@ -287,7 +287,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         // RECALL
         //
-        private void eeRecall(string strID, IDictionary<string, DriverEntityValue> eeds)
+        private void eeRecall(string strID, IDictionary<string, DriverEntityValue> values)
         {
             eeRecall();
         }
@@ -359,16 +359,16 @@ namespace SOLNOTEC.SDK.Timer
             eeTimeout = duration;
             // The end time is fixed in UTC once, and the countdown shown is read from it, so it
             // does not drift with how often the one-second timer fires.
-            eeUpdate = DateTime.UtcNow.AddSeconds(duration);
+            eeEndTime = DateTime.UtcNow.AddSeconds(duration);
             // One-shot timer for the full duration; on firing it decides between repeat and stop.
             eeTimer = new SOLNOTECTimer(delegate
             {
                 eeElapseTimer(sequence);
             }, duration, false, false);
             //
-            eeRunning = new SOLNOTECTimer(delegate
+            eeCountdown = new SOLNOTECTimer(delegate
             {
-                eeExpireTimer(sequence);
+                eeCountdownTick(sequence);
             }, 1, true, false);
         }
 
@@ -382,9 +382,9 @@ namespace SOLNOTEC.SDK.Timer
             eeSequence++;
             eeRun = false;
             eeTimer?.Dispose();
-            eeRunning?.Dispose();
+            eeCountdown?.Dispose();
             eeTimer = null;
-            eeRunning = null;
+            eeCountdown = null;
         }
 
         //
@@ -442,7 +442,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         private void eeElapseTimer(in int execute)
         {
-            onConsole?.Invoke(String.Format(RES.EXTELARUN, new object[] { RES.IDEDVC, execute, eeSequence, eeToggle }));
+            onConsole?.Invoke(String.Format(RES.EXTELARUN, new object[] { RES.IDEDVC, execute, eeSequence, eeRepeat }));
             //
             bool repeat;
             //
@@ -455,7 +455,7 @@ namespace SOLNOTEC.SDK.Timer
                     return;
                 }
                 //
-                repeat = eeToggle && eeMacro();
+                repeat = eeRepeat && eeMacro();
                 if (repeat)
                 {
                     // Repeat restarts with the last duration actually used, which may come from a
@@ -482,9 +482,9 @@ namespace SOLNOTEC.SDK.Timer
         }
 
         //
-        // RUNNING TIMER
+        // COUNTDOWN TICK
         //
-        private void eeExpireTimer(in int execute)
+        private void eeCountdownTick(in int execute)
         {
             // This check runs without the lock; a late tick at worst updates the display once
             // more.
@@ -497,13 +497,13 @@ namespace SOLNOTEC.SDK.Timer
         }
 
         //
-        // UPDATE POLLING
+        // COUNTDOWN TEXT
         //
-        private string eePollCreate()
+        private string eeCountdownText()
         {
             // Rounding up shows 1 second until the very end, e.g. 0.2 s left shows 00:00:01; the
             // result is clamped to 0..86400 so a tick after the end never shows a negative value.
-            long seconds = (long)Math.Ceiling((eeUpdate - DateTime.UtcNow).TotalSeconds);
+            long seconds = (long)Math.Ceiling((eeEndTime - DateTime.UtcNow).TotalSeconds);
             seconds = Math.Max(0, Math.Min(86400, seconds));
             // Split into hours, minutes, seconds: 3725 seconds gives 1, 2, 5.
             return string.Format(RES.EXTFMTPOL, seconds / 3600, seconds / 60 % 60, seconds % 60);
@@ -532,8 +532,8 @@ namespace SOLNOTEC.SDK.Timer
                     eeuiEnable.retrieveAttributes();
                     //
                     eeDuration = Math.Max(1, Math.Min(86400, Attributes.getLong(RES.ATTDUR)));
-                    eeToggle = Attributes.getBool(RES.ATTENARUN);
-                    onConsole?.Invoke(String.Format(RES.ATTDURSET, RES.IDEDVC, eeDuration, eeToggle));
+                    eeRepeat = Attributes.getBool(RES.ATTENARUN);
+                    onConsole?.Invoke(String.Format(RES.ATTDURSET, RES.IDEDVC, eeDuration, eeRepeat));
                     //
                     eeSetActions();
                     eeSetEvents();
@@ -567,7 +567,7 @@ namespace SOLNOTEC.SDK.Timer
             {
                 //
                 Properties[RES.EXTEXERST].Value = eeRun ? RES.EXTTITRUN : RES.GROREL;
-                Properties[RES.EXTEXEPRG].Value = eeRun ? eePollCreate() : RES.EXTRUNDIS;
+                Properties[RES.EXTEXEPRG].Value = eeRun ? eeCountdownText() : RES.EXTRUNDIS;
             }
         }
 
@@ -631,8 +631,8 @@ namespace SOLNOTEC.SDK.Timer
                 return;
             }
             //
-            CPLLCSDKExtensionUIButton[] exceptionUI = new[] { eeuiStart, eeuiStop, eeuiRestart };
-            foreach (CPLLCSDKExtensionUIButton eeuiObject in exceptionUI)
+            CPLLCSDKExtensionUIButton[] buttons = new[] { eeuiStart, eeuiStop, eeuiRestart };
+            foreach (CPLLCSDKExtensionUIButton eeuiObject in buttons)
             {
                 eeuiObject.initializeUI();
             }
@@ -713,15 +713,15 @@ namespace SOLNOTEC.SDK.Timer
         // RUN TIMER
         //
 
-        private void eeRunTimer(string strID, IDictionary<string, DriverEntityValue> eeds)
+        private void eeRunTimer(string strID, IDictionary<string, DriverEntityValue> values)
         {
-            eeRunTimer(SOLNOTECAction.getLong(eeds, RES.EXTEXEDURDS));
+            eeRunTimer(SOLNOTECAction.getLong(values, RES.EXTEXEDURDS));
         }
 
         //
         // PRESS STOP
         //
-        private void eeStop(string strID, IDictionary<string, DriverEntityValue> eeds)
+        private void eeStop(string strID, IDictionary<string, DriverEntityValue> values)
         {
             eePressStop();
         }
@@ -729,7 +729,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         // PRESS RELOAD
         //
-        private void eeReload(string strID, IDictionary<string, DriverEntityValue> eeds)
+        private void eeReload(string strID, IDictionary<string, DriverEntityValue> values)
         {
             eePressReload();
         }
