@@ -237,7 +237,7 @@ namespace SOLNOTEC.Support
             }
             // Each percent is 658, so 50 gives 32900; 0 and below give 0, 100 and above give
             // 65535.
-            return (ushort)((percentage) * Crestron1Percent);
+            return (ushort)(percentage * Crestron1Percent);
         }
 
         public static ushort FromCrestron(ushort percentage)
@@ -250,7 +250,7 @@ namespace SOLNOTEC.Support
             {
                 // Divides by 658 and rounds half up, so 32900 gives 50; 65535 is special-cased to
                 // exactly 100.
-                return (ushort)((percentage / 658.0F) + 0.5);
+                return (ushort)((float)percentage / Crestron1Percent + 0.5);
             }
         }
 
@@ -316,7 +316,7 @@ namespace SOLNOTEC.Support
         //
         // PRESSED UP / DOWN
         //
-        private bool eeePressed(in bool bUp)
+        private bool eeePressed(bool bUp)
         {
             ushort value = eeeValue;
             ushort update;
@@ -339,7 +339,7 @@ namespace SOLNOTEC.Support
         //
         // UPDATE VALUE
         //
-        private void eeeWrite(in ushort value)
+        private void eeeWrite(ushort value)
         {
             eeeValue = value;
             // Each write bumps a pending count; the notifier compares it with the last version

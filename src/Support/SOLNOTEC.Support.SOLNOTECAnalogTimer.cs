@@ -1,3 +1,5 @@
+using System;
+
 namespace SOLNOTEC.Support
 {
     public delegate void SOLNOTECAnalogChanged(ushort value);
@@ -19,7 +21,7 @@ namespace SOLNOTEC.Support
                 //
                 if (eeePressed(bUp))
                 {
-                    eeeTimer.Interval = System.Math.Max((int)incrementTimer, 1);
+                    eeeTimer.Interval = Math.Max((int)incrementTimer, 1);
                     eeeTimer.Start();
                 }
                 else
@@ -43,7 +45,7 @@ namespace SOLNOTEC.Support
                     return;
                 }
                 //
-                int value = raise ? System.Math.Min(eeeValue + increment, target) : System.Math.Max(eeeValue - increment, target);
+                int value = raise ? Math.Min(eeeValue + increment, target) : Math.Max(eeeValue - increment, target);
                 eeeWrite((ushort)value);
                 if (value == target)
                 {

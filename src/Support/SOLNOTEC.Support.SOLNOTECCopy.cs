@@ -56,7 +56,7 @@ namespace SOLNOTEC.Support
                     if (high >= 0 && low >= 0)
                     {
                         // Two hex digits form one char, e.g. \x41 becomes 'A'.
-                        builder.Append((char)((high << 4) | (low)));
+                        builder.Append((char)((high << 4) | low));
                         i += 3;
                         continue;
                     }

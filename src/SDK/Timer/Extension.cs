@@ -322,9 +322,9 @@ namespace SOLNOTEC.SDK.Timer
         //
         // SCHEDULED ACTION
         //
-        private void eeRunTimer(in long seconds)
+        private void eeRunTimer(long seconds)
         {
-            onConsole?.Invoke(String.Format(RES.EXTSCHRUN, new object[] { RES.IDEDVC, seconds, eeRun, isLicensed, isEnabled }));
+            onConsole?.Invoke(String.Format(RES.EXTSCHRUN, RES.IDEDVC, seconds, eeRun, isLicensed, isEnabled));
             //
             if (!eeMacro())
             {
@@ -346,7 +346,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         // START TIMER FUNCTIONALITY
         //
-        private void eeStartTimer(in long duration)
+        private void eeStartTimer(long duration)
         {
             onConsole?.Invoke(String.Format(RES.EXTSTRRUN, RES.IDEDVC, duration));
             //
@@ -410,7 +410,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         // STATUS CHANGED
         //
-        private void eeChanged(in string strEvent)
+        private void eeChanged(string strEvent)
         {
             onConsole?.Invoke(String.Format(RES.EXTSTACHD, RES.IDEDVC, strEvent, isLicensed, isEnabled));
             //
@@ -440,9 +440,9 @@ namespace SOLNOTEC.SDK.Timer
         //
         // ELAPSED TIMER
         //
-        private void eeElapseTimer(in int execute)
+        private void eeElapseTimer(int execute)
         {
-            onConsole?.Invoke(String.Format(RES.EXTELARUN, new object[] { RES.IDEDVC, execute, eeSequence, eeRepeat }));
+            onConsole?.Invoke(String.Format(RES.EXTELARUN, RES.IDEDVC, execute, eeSequence, eeRepeat));
             //
             bool repeat;
             //
@@ -484,7 +484,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         // COUNTDOWN TICK
         //
-        private void eeCountdownTick(in int execute)
+        private void eeCountdownTick(int execute)
         {
             // This check runs without the lock; a late tick at worst updates the display once
             // more.
@@ -576,7 +576,7 @@ namespace SOLNOTEC.SDK.Timer
         //
         private void eeUpdateUI()
         {
-            onConsole?.Invoke(String.Format(RES.EXTUPDATE, new object[] { RES.IDEDVC, _hasError, isEnabled, eeRun }));
+            onConsole?.Invoke(String.Format(RES.EXTUPDATE, RES.IDEDVC, _hasError, isEnabled, eeRun));
             //
             if (_hasError || !isEnabled)
             {
