@@ -7,7 +7,7 @@ namespace SOLNOTEC.Support
 {
     public partial class SOLNOTECAnalog : IDisposable
     {
-        private SOLNOTECAnalogChanged eeeCached;
+        private SOLNOTECAnalogChanged eeeHandlers;
         public Action<string, Exception> onException;
         public const ushort Crestron0Percent = 0;
         public const ushort Crestron1Percent = 658;
@@ -23,7 +23,7 @@ namespace SOLNOTEC.Support
         private int eeeSequence;
         private int eeePending;
         private int eeeVersion;
-        private int eeeProcessed;
+        private int eeeNotifying;
         private readonly object eeeLock = new object();
 
         public SOLNOTECAnalog()
@@ -48,13 +48,13 @@ namespace SOLNOTEC.Support
             {
                 SOLNOTECAnalogChanged eeeCache;
 
-                SOLNOTECAnalogChanged eeeUpdate = eeeCached;
+                SOLNOTECAnalogChanged eeeUpdate = eeeHandlers;
 
                 do
                 {
                     eeeCache = eeeUpdate;
                     var eeeCombine = (SOLNOTECAnalogChanged)Delegate.Combine(eeeCache, value);
-                    eeeUpdate = Interlocked.CompareExchange<SOLNOTECAnalogChanged>(ref eeeCached, eeeCombine, eeeCache);
+                    eeeUpdate = Interlocked.CompareExchange<SOLNOTECAnalogChanged>(ref eeeHandlers, eeeCombine, eeeCache);
                 }
                 while ((object)eeeUpdate != eeeCache);
             }
@@ -62,13 +62,13 @@ namespace SOLNOTEC.Support
             {
                 SOLNOTECAnalogChanged eeeCache;
 
-                SOLNOTECAnalogChanged eeeUpdate = eeeCached;
+                SOLNOTECAnalogChanged eeeUpdate = eeeHandlers;
 
                 do
                 {
                     eeeCache = eeeUpdate;
                     var eeeRemove = (SOLNOTECAnalogChanged)Delegate.Remove(eeeCache, value);
-                    eeeUpdate = Interlocked.CompareExchange<SOLNOTECAnalogChanged>(ref eeeCached, eeeRemove, eeeCache);
+                    eeeUpdate = Interlocked.CompareExchange<SOLNOTECAnalogChanged>(ref eeeHandlers, eeeRemove, eeeCache);
                 }
                 while ((object)eeeUpdate != eeeCache);
             }
@@ -117,7 +117,7 @@ namespace SOLNOTEC.Support
         {
             if (press)
             {
-                eeeRaise(true);
+                eeePress(true);
             }
             else
             {
@@ -129,7 +129,7 @@ namespace SOLNOTEC.Support
         {
             if (press)
             {
-                eeeRaise(false);
+                eeePress(false);
             }
             else
             {
@@ -291,7 +291,7 @@ namespace SOLNOTEC.Support
         //
         // PRESS UP/DOWN TIMER
         //
-        private void eeeRaise(bool bUp)
+        private void eeePress(bool bUp)
         {
             lock (eeeLock)
             {
@@ -367,7 +367,7 @@ namespace SOLNOTEC.Support
         }
 
         //
-        // TIMER WORKER
+        // NOTIFY HANDLERS
         //
         private void eeeChanged()
         {
@@ -375,7 +375,7 @@ namespace SOLNOTEC.Support
             {
                 // Only one thread delivers notifications; others return and their writes are
                 // picked up by the running loop.
-                if (Interlocked.CompareExchange(ref eeeProcessed, 1, 0) != 0)
+                if (Interlocked.CompareExchange(ref eeeNotifying, 1, 0) != 0)
                 {
                     return;
                 }
@@ -399,7 +399,7 @@ namespace SOLNOTEC.Support
                         {
                             // Handlers run outside the lock with the latest value only;
                             // intermediate values may be skipped.
-                            eeeCached?.Invoke(value);
+                            eeeHandlers?.Invoke(value);
                         }
                         catch (Exception ex)
                         {
@@ -409,7 +409,7 @@ namespace SOLNOTEC.Support
                 }
                 finally
                 {
-                    Volatile.Write(ref eeeProcessed, 0);
+                    Volatile.Write(ref eeeNotifying, 0);
                 }
                 //
                 lock (eeeLock)
